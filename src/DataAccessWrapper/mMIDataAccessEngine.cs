@@ -1,0 +1,130 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+
+using TeltaTro.MetadataWrapper;
+using TeltaTro.ApplicationWrapper;
+
+namespace TeltaTro.DataAccessWrapper
+{
+	internal partial class mMIDataAccessEngine : IDisposable
+	{
+		private mMISQLEngine m_SQLEngine;
+
+		private mGeopackageDataProvider m_mGeopackageDataProvider;
+
+		private unsafe Ixbemex.MIDataAccessEngine* m_pDAE;
+
+		private unsafe CommandProcessor* m_pCP;
+
+		private bool m_bAmIResponsibleForDelete;
+  
+		private void DisposeManaged()
+		{
+			this.ReleaseNative();
+		}
+
+		/// <summary>
+		/// Borrows the application's native engine and command processor.
+		/// m_bAmIResponsibleForDelete stays false, so this wrapper never owns them.
+		/// </summary>
+		public unsafe mMIDataAccessEngine(mMIApp _app)
+		{
+			void* pMInternal = null;
+			this.m_SQLEngine = null;
+			this.m_pDAE = null;
+			this.m_pCP = null;
+			this.m_bAmIResponsibleForDelete = false;
+			// A null app is rejected before any native pointer is read.
+			if (null == _app)
+			{
+				throw new ArgumentNullException("_app");
+			}
+			else
+			{
+				this.m_pDAE = (Ixbemex.MIDataAccessEngine*)_app.GetInternalDataAccessEngine();
+				void* internalCommandProcessor = _app.GetInternalCommandProcessor();
+				pMInternal = internalCommandProcessor;
+				this.m_pCP = (CommandProcessor*)internalCommandProcessor;
+				// The SQL engine is built from the same command processor and this engine, so both
+				// share the app's native objects.
+				this.m_SQLEngine = new mMISQLEngine(this, (CommandProcessor*)pMInternal);
+				// Keeps the app alive until its native pointers have been copied.
+				GC.KeepAlive(_app);
+				return;
+			}
+		}
+
+		public unsafe void* GetInternal()
+		{
+			void* pDAE;
+			pDAE = this.m_pDAE;
+			return pDAE;
+		}
+
+		public unsafe void* GetCommandProcessor()
+		{
+			void* pCP;
+			pCP = this.m_pCP;
+			return pCP;
+		}
+
+		public mMISQLEngine SQLEngine()
+		{
+			return this.m_SQLEngine;
+		}
+
+		public mMITable OpenTable(string kpchDataspec, mMetadata pmdt)
+		{
+			// Convenience overloads pass null for every parameter the caller leaves out.
+			return this.OpenTable(kpchDataspec, pmdt, (mMITableSessionMetadata)null);
+		}
+
+		public mMITable OpenTable(string FileName, mMITableSessionMetadata pmdtSession)
+		{
+			return this.OpenTable(FileName, pmdtSession, (string)null);
+		}
+
+		public mMITable OpenTable(string FileName)
+		{
+			return this.OpenTable(FileName, (mMITableSessionMetadata)null, (string)null);
+		}
+
+		public mMITable CreateTable(string kpchDataspec, mMetadata pmdt)
+		{
+			return this.CreateTable(kpchDataspec, pmdt, (mMITableSessionMetadata)null);
+		}
+
+		public mMetadata MetadataFromFileSpec(string FileName)
+		{
+			return this.MetadataFromFileSpec(FileName, (string)null);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool WriteTabFile(string pszDataspec, mMetadata pMetadata)
+		{
+			return mMIDataAccessEngine.WriteTabFile(pszDataspec, pMetadata, (string)null);
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			// Finalization releases only native state. Explicit disposal goes through
+			// DisposeManaged, which also ends up calling ReleaseNative.
+			if (!disposing)
+			{
+				this.ReleaseNative();
+			}
+			else
+			{
+				this.DisposeManaged();
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}
