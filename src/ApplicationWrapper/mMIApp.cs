@@ -175,6 +175,13 @@ namespace TeltaTro.ApplicationWrapper
             // With no data engine given, a null engine pointer is used.
             return this.MakeExprPacket(pmstrExpr, pmTable, (MIDataEngine *)0);
         }
+        unsafe public Ixbemex.ExprPacket *MakeExprPacket(string pmstrExpr, TeltaTro.DataAccessWrapper.mMITable pmTable, MIDataEngine *pDataEngine)
+        {
+            // The caller owns the packet; an empty expression gives null and an engine error.
+            Ixbemex.ExprPacket *pPacket = Module1.CreateExprPacket(pmstrExpr, pmTable == null ? null : pmTable.GetInternal(), pDataEngine);
+            GC.KeepAlive(pmTable);
+            return pPacket;
+        }
         unsafe private void DestroyUtilityInstanceData()
         {
             // After destroying the instance data the pointer is nulled so a second Cleanup does
@@ -188,6 +195,48 @@ namespace TeltaTro.ApplicationWrapper
                 Module1.FreeSlot();
             }
             GC.KeepAlive(this);
+        }
+
+        unsafe private void Init(System.IntPtr[] hPatternBitmaps, string[] AppDataPaths, System.Reflection.Assembly sysRefAsm,
+            int preferredLanguage, string coordindateSystemSetPath, int arcNodeResolution)
+        {
+            // The stand-in reads no data files or resources of the caller, so the paths, assembly,
+            // language and arc node resolution are not passed on.
+            m_pInstanceData = Module1.CreateUtilityInstanceData();
+            this.SetInstanceData();
+            if (hPatternBitmaps != null)
+            {
+                foreach (System.IntPtr hPatternBitmap in hPatternBitmaps)
+                {
+                    this.AppendBrushBitmap(hPatternBitmap);
+                }
+            }
+            m_pApp = NativeMethods.CreateMIApplication();
+            m_pDAE = NativeMethods.CreateDataAccessEngine();
+            m_pCP = NativeMethods.CreateCommandProcessor();
+            m_pChangeManager = NativeMethods.CreateChangeManager();
+            m_pAppSelection = NativeMethods.CreateAppSelection();
+            TeltaTro.Engine.CoreEngineException.SetIxbemexResMngr(new TeltaTro.Engine.EngineResources());
+        }
+
+        unsafe private void Cleanup()
+        {
+            NativeMethods.DestroyAppSelection(m_pAppSelection);
+            m_pAppSelection = (MIAppSelection *)0;
+            NativeMethods.DestroyChangeManager(m_pChangeManager);
+            m_pChangeManager = (Ixbemex.MIChangeManager *)0;
+            NativeMethods.DestroyCommandProcessor(m_pCP);
+            m_pCP = (CommandProcessor *)0;
+            NativeMethods.DestroyDataAccessEngine(m_pDAE);
+            m_pDAE = (Ixbemex.MIDataAccessEngine *)0;
+            NativeMethods.DestroyMIApplication(m_pApp);
+            m_pApp = (Ixbemex.MIApplication *)0;
+            if (m_pInstanceData != null)
+            {
+                // The engine destroys the instance data bound to this thread, so bind ours first.
+                this.SetInstanceData();
+                DestroyUtilityInstanceData();
+            }
         }
 
         /// <summary>

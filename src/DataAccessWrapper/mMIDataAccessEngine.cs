@@ -106,6 +106,71 @@ namespace TeltaTro.DataAccessWrapper
 			return mMIDataAccessEngine.WriteTabFile(pszDataspec, pMetadata, (string)null);
 		}
 
+		/// <summary>
+		/// Frees the engine and command processor only when this wrapper owns them.
+		/// </summary>
+		private unsafe void ReleaseNative()
+		{
+			if (this.m_bAmIResponsibleForDelete)
+			{
+				NativeMethods.DestroyCommandProcessor(this.m_pCP);
+				NativeMethods.DestroyDataAccessEngine(this.m_pDAE);
+			}
+			this.m_pCP = null;
+			this.m_pDAE = null;
+		}
+
+		/// <summary>
+		/// Null, with an engine error pending, when the file is missing. The stand-in's tables
+		/// are their files, so metadata and session settings change nothing it keeps.
+		/// </summary>
+		public unsafe mMITable OpenTable(string kpchDataspec, mMetadata pmdt, mMITableSessionMetadata pmdtSession)
+		{
+			return this.OpenTable(kpchDataspec, pmdtSession, (string)null);
+		}
+
+		public unsafe mMITable OpenTable(string FileName, mMITableSessionMetadata pmdtSession, string alias)
+		{
+			Ixbemex.MITable* pTable = NativeMethods.OpenTable(FileName, alias);
+			return pTable == null ? null : new mMITable(pTable);
+		}
+
+		/// <summary>
+		/// Writes the metadata as the table's TAB file and opens it; null if it cannot be written.
+		/// </summary>
+		public unsafe mMITable CreateTable(string kpchDataspec, mMetadata pmdt, mMITableSessionMetadata pmdtSession)
+		{
+			Ixbemex.MITable* pTable = NativeMethods.CreateTable(kpchDataspec, pmdt.getInternal());
+			GC.KeepAlive(pmdt);
+			return pTable == null ? null : new mMITable(pTable);
+		}
+
+		/// <summary>
+		/// The metadata of a TAB file, or null (with an engine error pending) if it is missing.
+		/// </summary>
+		public unsafe mMetadata MetadataFromFileSpec(string FileName, string alias)
+		{
+			// The stand-in's TAB files keep no alias.
+			Ixbemex.Metadata* pMetadata = NativeMethods.MetadataFromFileSpec(FileName);
+			if (pMetadata == null)
+			{
+				return null;
+			}
+			// The wrapper makes its own copy, so the one read is freed here.
+			mMetadata pmdt = new mMetadata(pMetadata);
+			NativeMethods.DestroyMetadata(pMetadata);
+			return pmdt;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static unsafe bool WriteTabFile(string pszDataspec, mMetadata pMetadata, string alias)
+		{
+			// The stand-in's TAB files keep no alias.
+			bool bWritten = NativeMethods.WriteTabFile(pszDataspec, pMetadata.getInternal());
+			GC.KeepAlive(pMetadata);
+			return bWritten;
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

@@ -27,6 +27,12 @@ namespace TeltaTro.DataAccessWrapper
 			this.m_pmDAEngine = pmDAEngine;
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			NativeMethods.DestroyTableEnumerator(this.m_pEnumTables);
+			this.m_pEnumTables = null;
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

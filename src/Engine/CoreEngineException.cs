@@ -139,6 +139,29 @@ namespace TeltaTro.Engine
 			}
 		}
 
+		/// <summary>
+		/// Appends to the message, a line each, the text of every pending engine error, from the
+		/// table its module's GUID names, and clears them. Errors with no text add nothing.
+		/// </summary>
+		private static string ConcatIxbemexMessage(string message)
+		{
+			StringBuilder text = new StringBuilder(message);
+			foreach (Ixbemex.EngineError error in Module1.TakeErrors())
+			{
+				string table = m_sGUIDToFileNameTable == null ? null : (string)m_sGUIDToFileNameTable[error.ModuleGuid];
+				string errorText = table == null ? null : GetIxbemexResource(table, error.ResId, error.Arg0, error.Arg1);
+				if (!string.IsNullOrEmpty(errorText))
+				{
+					if (text.Length > 0)
+					{
+						text.Append(Environment.NewLine);
+					}
+					text.Append(errorText);
+				}
+			}
+			return text.ToString();
+		}
+
 		internal static string GetIxbemexResource(string ixbemexTable, string resName, string pMsg0, string pMsg1)
 		{
 			// With no manager on this thread there is no text to format, so the result is null.

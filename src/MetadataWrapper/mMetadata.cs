@@ -55,6 +55,12 @@ namespace TeltaTro.MetadataWrapper
         }
         #endregion Internal use methods
 
+        unsafe private void ReleaseUnmanaged()
+        {
+            NativeMethods.DestroyMetadata(m_pInternal);
+            m_pInternal = null;
+        }
+
         #region IDisposable Members
 
         /// <summary>

@@ -30,6 +30,12 @@ namespace TeltaTro.MetadataWrapper
         }
         #endregion Internal use methods
 
+        unsafe private void ReleaseUnmanaged()
+        {
+            NativeMethods.DestroyMetadataEnumerate(m_pInternal);
+            m_pInternal = null;
+        }
+
         #region IDisposable Members
 
         /// <summary>

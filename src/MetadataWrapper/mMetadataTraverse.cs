@@ -28,6 +28,12 @@ namespace TeltaTro.MetadataWrapper
         }
         #endregion Internal use methods
 
+        unsafe private void ReleaseUnmanaged()
+        {
+            NativeMethods.DestroyMetadataTraverse(m_pInternal);
+            m_pInternal = null;
+        }
+
         #region IDisposable Members
 
         /// <summary>

@@ -1,0 +1,6 @@
+namespace TeltaTro.DataAccessWrapper
+{
+	internal class mGeopackageDataProvider
+	{
+	}
+}
