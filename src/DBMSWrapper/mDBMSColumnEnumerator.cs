@@ -17,6 +17,12 @@ namespace TeltaTro.DBMSWrapper
 			this.ReleaseNative();
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			Module1.DestroyColumnEnumerator(this.m_pEnumColumns);
+			this.m_pEnumColumns = null;
+		}
+
 		internal unsafe mDBMSColumnEnumerator(NativeColumnEnumerator* pEnumColumns)
 		{
 			this.m_pEnumColumns = pEnumColumns;

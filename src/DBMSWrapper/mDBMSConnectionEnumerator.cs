@@ -17,6 +17,12 @@ namespace TeltaTro.DBMSWrapper
 			this.ReleaseNative();
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			Module1.DestroyDbmsConnectionEnumerator(this.m_pEnumConnections);
+			this.m_pEnumConnections = null;
+		}
+
 		internal unsafe mDBMSConnectionEnumerator(NativeDbmsConnectionEnumerator* pEnumConnections)
 		{
 			this.m_pEnumConnections = pEnumConnections;

@@ -68,6 +68,21 @@ namespace TeltaTro.DBMSWrapper
 			this.ReleaseNative();
 		}
 
+		/// <summary>
+		/// Unregisters and frees the sink, so the engine hears no more events. The spatial engine
+		/// belongs to the database side and is only forgotten.
+		/// </summary>
+		private unsafe void ReleaseNative()
+		{
+			if (this.m_pSink != null)
+			{
+				Module1.TermConnectionEventSink(this.m_pSink);
+				Module1.delete(this.m_pSink, 40);
+				this.m_pSink = null;
+			}
+			this.m_pInternal = null;
+		}
+
 		public unsafe Ixbemex.RDBSpatialEngine* GetRDBSpatialEngine()
 		{
 			return this.m_pInternal;
@@ -96,6 +111,15 @@ namespace TeltaTro.DBMSWrapper
 				}
 				smibConnectionEventDatum.Dispose();
 			}
+			return handled;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		internal unsafe bool _ConnectionLost(MIConnectionLostEventData* pData)
+		{
+			mMIConnectionLostEventData lostEventData = new mMIConnectionLostEventData(pData);
+			bool handled = this.raise_OnConnectionLost(lostEventData);
+			lostEventData.Dispose();
 			return handled;
 		}
 

@@ -17,6 +17,12 @@ namespace TeltaTro.DBMSWrapper
 			this.ReleaseNative();
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			Module1.DestroyDbmsOwnerEnumerator(this.m_pEnumOwners);
+			this.m_pEnumOwners = null;
+		}
+
 		internal unsafe mDBMSOwnerEnumerator(NativeDbmsOwnerEnumerator* pEnumOwners)
 		{
 			this.m_pEnumOwners = pEnumOwners;

@@ -9,13 +9,13 @@ namespace TeltaTro.DBMSWrapper
 		private string m_FullTableName;
 
 		/// <summary>
-		/// The full table name is never set here, so FullTableName returns null unless another part
-		/// of the class assigns it.
+		/// The full table name is "owner.table", or the table alone where there is no owner.
 		/// </summary>
 		internal mDBMSTableDesc(string ownerName, string tableName)
 		{
 			this.m_OwnerName = ownerName;
 			this.m_TableName = tableName;
+			this.m_FullTableName = string.IsNullOrEmpty(ownerName) ? tableName : ownerName + "." + tableName;
 		}
 
 		public string Owner()

@@ -17,6 +17,12 @@ namespace TeltaTro.DBMSWrapper
 			this.ReleaseNative();
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			Module1.DestroyDbmsTableEnumerator(this.m_pEnumTables);
+			this.m_pEnumTables = null;
+		}
+
 		internal unsafe mDBMSTableEnumerator(NativeDbmsTableEnumerator* pEnumTables)
 		{
 			this.m_pEnumTables = pEnumTables;

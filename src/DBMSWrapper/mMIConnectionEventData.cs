@@ -25,6 +25,34 @@ namespace TeltaTro.DBMSWrapper
 		{
 		}
 
+		public unsafe string GetConnString()
+		{
+			string connStr = Module1.GetConnString(this.m_pData);
+			GC.KeepAlive(this);
+			return connStr;
+		}
+
+		public unsafe void SetConnString(string connStr)
+		{
+			Module1.SetConnString(this.m_pData, connStr);
+			GC.KeepAlive(this);
+		}
+
+		public unsafe string GetToolkit()
+		{
+			string toolkit = Module1.GetToolkit(this.m_pData);
+			GC.KeepAlive(this);
+			return toolkit;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool HasConnStrChanged()
+		{
+			bool changed = Module1.HasConnStrChanged(this.m_pData);
+			GC.KeepAlive(this);
+			return changed;
+		}
+
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 		}

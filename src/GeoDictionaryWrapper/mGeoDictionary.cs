@@ -26,6 +26,12 @@ namespace TeltaTro.GeoDictionaryWrapper
 			Cleanup ();
 		}
 
+        unsafe private void Cleanup()
+        {
+            NativeMethods.DestroyGeoDictionary(m_pInternal);
+            m_pInternal = null;
+        }
+
         /// <summary>
         /// Get file path of the GeoDictionary.
         /// </summary>

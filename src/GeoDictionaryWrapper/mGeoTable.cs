@@ -18,6 +18,14 @@ namespace TeltaTro.GeoDictionaryWrapper
 			this.ReleaseNative();
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			NativeMethods.DestroyGeoTable(this.m_pInternal);
+			this.m_pInternal = null;
+			NativeMethods.DestroyGeoSearchInfo(this.m_pGeoSearchInfo);
+			this.m_pGeoSearchInfo = null;
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

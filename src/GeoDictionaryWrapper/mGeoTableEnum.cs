@@ -26,6 +26,12 @@ namespace TeltaTro.GeoDictionaryWrapper
 			this.ReleaseNative();
 		}
 
+		private unsafe void ReleaseNative()
+		{
+			NativeMethods.DestroyGeoTableEnumerator(this.m_pInternal);
+			this.m_pInternal = null;
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
