@@ -314,11 +314,6 @@ namespace Ixbemex
 			return pXForm;
 		}
 
-		public static CXFORM* CopyCXFORM(CXFORM* pXForm)
-		{
-			return EngineHeap.New(*pXForm);
-		}
-
 		public static void DestroyCXFORM(CXFORM* pXForm)
 		{
 			EngineHeap.Delete(pXForm);

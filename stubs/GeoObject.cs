@@ -160,40 +160,25 @@ namespace Ixbemex
 		}
 
 		/// <summary>
-		/// The number of nodes of a poly (0 for a poly that is not there), copied to pNodes in
-		/// system coordinates when it is given.
+		/// Walks a poly by the length pCsys measures for each segment in unit; the point is in the
+		/// coordinates of pCsys, and pCalcOut receives the calculation used.
 		/// </summary>
-		public static int GetPolyNodes(GeoObject* pObj, int polyInd, LPoint* pNodes)
-		{
-			List<List<GeoNode>> polys = GeoOps.St(pObj).Polys;
-			if (polyInd < 0 || polyInd >= polys.Count)
-			{
-				return 0;
-			}
-			for (int i = 0; pNodes != null && i < polys[polyInd].Count; i++)
-			{
-				pNodes[i] = new LPoint((int)Math.Round(polys[polyInd][i].X), (int)Math.Round(polys[polyInd][i].Y));
-			}
-			return polys[polyInd].Count;
-		}
-
-		/// <summary>
-		/// Walks a poly by the length pCsys measured for each segment; the point is in the
-		/// coordinates of pCsys.
-		/// </summary>
-		public static bool PointAtDistance(GeoObject* pObj, int polyInd, CSYS* pCsys, double* pSegLengths, double dist, DPoint* pPnt)
+		public static bool PointAtDistance(GeoObject* pObj, int polyInd, CSYS* pCsys, double dist, MIUNIT unit, DistCalcType calcIn, DistCalcType* pCalcOut, DPoint* pPnt)
 		{
 			List<List<GeoNode>> polys = GeoOps.St(pObj).Polys;
 			double rest = dist;
-			for (int i = 0; rest >= 0 && polyInd >= 0 && polyInd < polys.Count && i + 1 < polys[polyInd].Count; rest -= pSegLengths[i++])
+			for (int i = 0; rest >= 0 && polyInd >= 0 && polyInd < polys.Count && i + 1 < polys[polyInd].Count; i++)
 			{
-				if (rest <= pSegLengths[i])
+				GeoNode a = polys[polyInd][i], b = polys[polyInd][i + 1];
+				DPoint pa = new DPoint(a.X / pCsys->SysPerUnit, a.Y / pCsys->SysPerUnit), pb = new DPoint(b.X / pCsys->SysPerUnit, b.Y / pCsys->SysPerUnit);
+				double length = Module1.Distance(pCsys, &pa, &pb, unit, pCsys->Unit, false, calcIn, pCalcOut);
+				if (rest <= length)
 				{
-					GeoNode a = polys[polyInd][i], b = polys[polyInd][i + 1];
-					double f = pSegLengths[i] > 0 ? rest / pSegLengths[i] : 0;
-					*pPnt = new DPoint((a.X + f * (b.X - a.X)) / pCsys->SysPerUnit, (a.Y + f * (b.Y - a.Y)) / pCsys->SysPerUnit);
+					double f = length > 0 ? rest / length : 0;
+					*pPnt = new DPoint(pa.x + f * (pb.x - pa.x), pa.y + f * (pb.y - pa.y));
 					return true;
 				}
+				rest -= length;
 			}
 			GeoOps.Error(3, dist, polyInd);
 			return false;

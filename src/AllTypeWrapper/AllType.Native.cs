@@ -10,7 +10,7 @@ namespace TeltaTro.AllTypeWrapper
         /// <summary>
         /// Frees the native value when this wrapper owns it; safe to run twice.
         /// </summary>
-        unsafe public void ReleaseUnmanaged()
+        unsafe private void ReleaseUnmanaged()
         {
             if (m_bOwnsInternal && m_pAllType != null)
             {

@@ -5,20 +5,11 @@ namespace TeltaTro.AllTypeWrapper
 	internal partial class mMIDataKey
 	{
 		///<summary>
-		/// With no src, keeps its own copy of pKey; otherwise takes pKey over from src, which then
-		/// no longer frees it.
+		/// Keeps its own copy of pKey.
 		///</summary>
 		public unsafe mMIDataKey(void* pKey, mMIDataKey src)
 		{
-			if (src == null)
-			{
-				m_pKey = NativeMethods.CopyDataKey((MIDataKey*)pKey);
-			}
-			else
-			{
-				m_pKey = (MIDataKey*)pKey;
-				src.m_pKey = null;
-			}
+			m_pKey = NativeMethods.CopyDataKey((MIDataKey*)pKey);
 		}
 
 		private unsafe void DestroyInternal()

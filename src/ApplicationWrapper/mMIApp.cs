@@ -200,8 +200,8 @@ namespace TeltaTro.ApplicationWrapper
         unsafe private void Init(System.IntPtr[] hPatternBitmaps, string[] AppDataPaths, System.Reflection.Assembly sysRefAsm,
             int preferredLanguage, string coordindateSystemSetPath, int arcNodeResolution)
         {
-            // The stand-in reads no data files or resources of the caller, so the paths, assembly,
-            // language and arc node resolution are not passed on.
+            // The data paths, assembly, language, coordinate system set path and arc node
+            // resolution are not passed on to the engine.
             m_pInstanceData = Module1.CreateUtilityInstanceData();
             this.SetInstanceData();
             if (hPatternBitmaps != null)

@@ -47,14 +47,14 @@ namespace TeltaTro.CoordSysWrapper
 		}
 
 		/// <summary>
-		/// A point below (-1000, -1000) stands for the limit and is set to (CoordMin, CoordMin)
+		/// A point below (-1000, -1000) stands for the limit and is set to (CoordMin, CoordMax)
 		/// before the precision there is computed.
 		/// </summary>
 		public unsafe void ComputeCSYSPrecision(ref LPoint pPnt, ref UnitInfo pCoordInfo, ref UnitInfo pDistInfo, ref UnitInfo pAreaInfo, DistCalcType DistCalc)
 		{
 			if (pPnt.x < -1000 && pPnt.y < -1000)
 			{
-				pPnt = new LPoint(CoordMin, CoordMin);
+				pPnt = new LPoint(CoordMin, CoordMax);
 			}
 			fixed (LPoint* pP = &pPnt)
 			fixed (UnitInfo* pCoord = &pCoordInfo, pDist = &pDistInfo, pArea = &pAreaInfo)

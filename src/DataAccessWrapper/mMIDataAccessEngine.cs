@@ -121,8 +121,8 @@ namespace TeltaTro.DataAccessWrapper
 		}
 
 		/// <summary>
-		/// Null, with an engine error pending, when the file is missing. The stand-in's tables
-		/// are their files, so metadata and session settings change nothing it keeps.
+		/// Null, with an engine error pending, when the file is missing. The metadata and the
+		/// session metadata are not passed on to the engine.
 		/// </summary>
 		public unsafe mMITable OpenTable(string kpchDataspec, mMetadata pmdt, mMITableSessionMetadata pmdtSession)
 		{
@@ -150,7 +150,7 @@ namespace TeltaTro.DataAccessWrapper
 		/// </summary>
 		public unsafe mMetadata MetadataFromFileSpec(string FileName, string alias)
 		{
-			// The stand-in's TAB files keep no alias.
+			// The alias is not passed on to the engine.
 			Ixbemex.Metadata* pMetadata = NativeMethods.MetadataFromFileSpec(FileName);
 			if (pMetadata == null)
 			{
@@ -165,7 +165,7 @@ namespace TeltaTro.DataAccessWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static unsafe bool WriteTabFile(string pszDataspec, mMetadata pMetadata, string alias)
 		{
-			// The stand-in's TAB files keep no alias.
+			// The alias is not passed on to the engine.
 			bool bWritten = NativeMethods.WriteTabFile(pszDataspec, pMetadata.getInternal());
 			GC.KeepAlive(pMetadata);
 			return bWritten;

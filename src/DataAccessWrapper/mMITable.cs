@@ -31,7 +31,7 @@ namespace TeltaTro.DataAccessWrapper
 			return name;
 		}
 
-		public unsafe void ReleaseNative()
+		private unsafe void ReleaseNative()
 		{
 			NativeMethods.CloseTable(this.m_pTable);
 			this.m_pTable = null;

@@ -58,19 +58,9 @@ namespace TeltaTro.GeoObjectWrapper
             DistanceUnit Units, DistCalcType InputDistType, ref DistCalcType CalcDistType)
         {
             DPoint pnt = new DPoint();
-            LPoint[] nodes = new LPoint[NativeMethods.GetPolyNodes(m_pObj, PolyIndex, null)];
-            double[] segLengths = new double[nodes.Length];
-            fixed (LPoint* pNodes = nodes)
+            fixed (DistCalcType* pCalcOut = &CalcDistType)
             {
-                NativeMethods.GetPolyNodes(m_pObj, PolyIndex, pNodes);
-            }
-            for (int i = 0; i + 1 < nodes.Length; i++)
-            {
-                segLengths[i] = pCoordSys.SysDistance(ref nodes[i], ref nodes[i + 1], Units, false, InputDistType, ref CalcDistType);
-            }
-            fixed (double* pLengths = segLengths)
-            {
-                NativeMethods.PointAtDistance(m_pObj, PolyIndex, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), pLengths, Distance, &pnt);
+                NativeMethods.PointAtDistance(m_pObj, PolyIndex, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), Distance, (Ixbemex.MIUNIT)((short)Units), InputDistType, pCalcOut, &pnt);
             }
             GC.KeepAlive(pCoordSys);
             GC.KeepAlive(this);

@@ -53,7 +53,7 @@ namespace TeltaTro.Tests
 			LPoint limit = new LPoint(int.MinValue, int.MinValue);
 			UnitInfo coord = default, dist = default, area = default;
 			mCoordSys.InitCSYSAsDefaultLL().ComputeCSYSPrecision(ref limit, ref coord, ref dist, ref area);
-			Assert.Equal(new LPoint(mCoordSys.CoordMin, mCoordSys.CoordMin), limit);
+			Assert.Equal(new LPoint(mCoordSys.CoordMin, mCoordSys.CoordMax), limit);
 			Assert.Equal(6, coord.Decimals);
 			Assert.Equal(0.1112, dist.Precision, 4);
 
