@@ -229,12 +229,17 @@ namespace TeltaTro.AllTypeWrapper
 
         /// <summary>
         /// Makes lhs share rhs's native value without owning it; rhs must outlive lhs, and lhs's
-        /// previous pointer is dropped without being freed here.
+        /// previous value is freed first when lhs owns it. Assigning the value lhs already holds
+        /// changes nothing.
         /// </summary>
         unsafe public static void op_Assign(AllType lhs, AllType rhs)
         {
-            lhs.m_pAllType = rhs.m_pAllType;
-            lhs.m_bOwnsInternal = false;
+            if (lhs.m_pAllType != rhs.m_pAllType)
+            {
+                lhs.ReleaseUnmanaged();
+                lhs.m_pAllType = rhs.m_pAllType;
+                lhs.m_bOwnsInternal = false;
+            }
 
             GC.KeepAlive(lhs);
             GC.KeepAlive(rhs);

@@ -214,6 +214,12 @@ namespace TeltaTro.RasterWrapper
             {
                 retVal = new mWMSImageInfo(localWMSInfo, true, true);
             }
+            else if (pWMSDef != null)
+            {
+                // No info took the definition, so it and its handle are freed here.
+                GCHandle.FromIntPtr(*(IntPtr*)pWMSDef).Free();
+                NativeMethods.delete(pWMSDef, 8ul);
+            }
 
             // Keeps the client and style alive until the native calls above have returned.
             GC.KeepAlive(pWmsClient);

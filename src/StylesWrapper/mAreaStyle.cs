@@ -46,15 +46,15 @@ namespace TeltaTro.StylesWrapper
 		}
 
 		/// <summary>
-		/// The sharing form creates no native style, so m_pInternal stays null and only the given
-		/// pen and brush are kept by reference; bShare is never read.
+		/// The sharing form builds an owned native style from the pen and brush, as the form
+		/// without bShare does, and also keeps both wrappers by reference; bShare is never read.
 		/// </summary>
 		unsafe public mAreaStyle(PenHandle pPen, mBrush pBrush, bool bShare)
 		{
-			m_pInternal = null;
+			m_pInternal = NWrapper.NativeAreaStyle__copyconstr_4((Ixbemex.cPen*)pPen.GetUnManagedcPenInternal(), (Ixbemex.cBrush*)pBrush.GetUnManagedcBrushInternal());
 			_mPen = pPen;
 			_mBrush = pBrush;
-			m_bDelete = false;
+			m_bDelete = true;
 			GC.KeepAlive(pPen);
 			GC.KeepAlive(pBrush);
 		}

@@ -57,17 +57,17 @@ namespace TeltaTro.StylesWrapper
 		}
 
 		/// <summary>
-		/// The sharing form creates no native style, so m_pInternal stays null and only the managed
-		/// font and pen are kept; bShare is never read.
+		/// The sharing form builds an owned native style from the font and pen, as the form
+		/// without bShare does, and also keeps both managed wrappers; bShare is never read.
 		/// </summary>
 		unsafe public mTextStyle(mFont pFont, PenHandle pPen, bool bShare)
 		{
-			m_pInternal = null;
+			m_pInternal = NWrapper.NativeTextStyle__copyconstr_4((Ixbemex.cFont*)pFont.GetUnManagedcFontInternal(), (Ixbemex.cPen*)pPen.GetUnManagedcPenInternal());
 			_mPen = pPen;
 			_mFont = pFont;
 			GC.KeepAlive(pFont);
 			GC.KeepAlive(pPen);
-			m_bDelete = false;
+			m_bDelete = true;
 		}
 
 		unsafe public mTextStyle(mFont pFont, PenHandle pPen)

@@ -37,6 +37,13 @@ namespace TeltaTro.Tests
 			Assert.True(new PenHandle(&t->Text.Pen, false) == p1);
 			Assert.True(new mFontSymbol(&t->Symbol.Font, false) == sym);
 
+			// The sharing forms build their native styles too.
+			using mAreaStyle sharedArea = new mAreaStyle(p1, b, true);
+			using mTextStyle sharedText = new mTextStyle(f, p1, true);
+			using mToolSettings shared = new mToolSettings(sharedArea, p1, sym, sharedText);
+			Assert.True(new mBrush(&Native(shared)->Area.Brush, false) == b);
+			Assert.True(new mFont(&Native(shared)->Text.Font, false) == f);
+
 			using mToolSettings def = new mToolSettings();
 			Assert.True(new mVectorSymbol(&Native(def)->Symbol.Vector, false) == new mVectorSymbol());
 		}
