@@ -107,9 +107,9 @@ namespace Ixbemex
 
 	internal static unsafe partial class NWrapper
 	{
-		internal static void NativeColor___ctor_2(cColor* A_0, cColor* A_1) { *A_0 = *A_1; }
+		internal static void NativeColor___ctor_2(cColor* pColor, cColor* pSource) { *pColor = *pSource; }
 		// A colour owns nothing; destroying it only clears it.
-		internal static void NativeColor___dtor_8(cColor* A_0) { *A_0 = default; }
+		internal static void NativeColor___dtor_8(cColor* pColor) { *pColor = default; }
 
 		internal static cPen* NativePen__copyconstr_2(cPen* p) { return EngineHeap.New(*p); }
 		internal static void NativePen__delete(cPen* p) { EngineHeap.Delete(p); }

@@ -62,7 +62,7 @@ namespace TeltaTro.ApplicationWrapper
         private bool m_bUseCallContext;
 
         unsafe public mMIApp(System.IntPtr[] hPatternBitmaps, string[] AppDataPaths,
-            int preferredLanguage, string coordindateSystemSetPath, int arcNodeResolution)
+            int preferredLanguage, string coordinateSystemSetPath, int arcNodeResolution)
         {
             //Init to NULL in case exception is raised while creating internal stuff
             m_pInstanceData         =(Ixbemex.InstanceData *) (UIntPtr)0;
@@ -85,7 +85,7 @@ namespace TeltaTro.ApplicationWrapper
             // would change if the call moved into Init.
             System.Reflection.Assembly sysRefAsm = System.Reflection.Assembly.GetCallingAssembly() ;
 
-            this.Init (hPatternBitmaps, AppDataPaths, sysRefAsm, preferredLanguage, coordindateSystemSetPath, arcNodeResolution);
+            this.Init (hPatternBitmaps, AppDataPaths, sysRefAsm, preferredLanguage, coordinateSystemSetPath, arcNodeResolution);
         }
 
         unsafe public mMIApp()
@@ -198,7 +198,7 @@ namespace TeltaTro.ApplicationWrapper
         }
 
         unsafe private void Init(System.IntPtr[] hPatternBitmaps, string[] AppDataPaths, System.Reflection.Assembly sysRefAsm,
-            int preferredLanguage, string coordindateSystemSetPath, int arcNodeResolution)
+            int preferredLanguage, string coordinateSystemSetPath, int arcNodeResolution)
         {
             // The data paths, assembly, language, coordinate system set path and arc node
             // resolution are not passed on to the engine.

@@ -91,10 +91,10 @@ namespace TeltaTro.DBMSWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe bool _ConnectionFailed(Ixbemex.MIConnectionEventData* pData)
 		{
-			mMIConnectionEventData smibConnectionEventDatum;
+			mMIConnectionEventData eventData;
 			bool handled = false;
-			smibConnectionEventDatum = new mMIConnectionEventData(pData);
-			if (smibConnectionEventDatum != null)
+			eventData = new mMIConnectionEventData(pData);
+			if (eventData != null)
 			{
 				// Copies the delegate to a local so a concurrent unsubscribe cannot null it
 				// between the check and the call.
@@ -103,13 +103,13 @@ namespace TeltaTro.DBMSWrapper
 				{
 					// With several subscribers, a multicast delegate returns only the last
 					// handler's result.
-					handled = oConnectionFailed(smibConnectionEventDatum);
+					handled = oConnectionFailed(eventData);
 				}
 				else
 				{
 					handled = false;
 				}
-				smibConnectionEventDatum.Dispose();
+				eventData.Dispose();
 			}
 			return handled;
 		}
@@ -124,23 +124,23 @@ namespace TeltaTro.DBMSWrapper
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected bool raise_OnConnectionFailed(mMIConnectionEventData value0)
+		protected bool raise_OnConnectionFailed(mMIConnectionEventData pData)
 		{
 			mDBMSEngine.ConnectionFailedEventHandler oConnectionFailed = this.m_OnConnectionFailed;
 			if (oConnectionFailed != null)
 			{
-				return oConnectionFailed(value0);
+				return oConnectionFailed(pData);
 			}
 			return false;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected bool raise_OnConnectionLost(mMIConnectionLostEventData value0)
+		protected bool raise_OnConnectionLost(mMIConnectionLostEventData pData)
 		{
 			mDBMSEngine.ConnectionLostEventHandler oConnectionLost = this.m_OnConnectionLost;
 			if (oConnectionLost != null)
 			{
-				return oConnectionLost(value0);
+				return oConnectionLost(pData);
 			}
 			return false;
 		}

@@ -15,9 +15,9 @@ namespace TeltaTro.GeoDictionaryWrapper
 		/// </summary>
 		private mGeoDictionary m_mpGeoDictionary;
 
-		internal unsafe mGeoTableEnum(NativeGeoTableEnumerator* m_pEnumGeoTables, mGeoDictionary mpGeoDictionary)
+		internal unsafe mGeoTableEnum(NativeGeoTableEnumerator* pEnumGeoTables, mGeoDictionary mpGeoDictionary)
 		{
-			this.m_pInternal = m_pEnumGeoTables;
+			this.m_pInternal = pEnumGeoTables;
 			this.m_mpGeoDictionary = mpGeoDictionary;
 		}
 

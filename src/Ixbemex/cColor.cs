@@ -13,16 +13,16 @@ namespace Ixbemex
 		private int m_value;
 
 		/// <summary>
-		/// Copy-constructs the colour at A_0 from A_1 in native code.
+		/// Copy-constructs the colour at pColor from pSource in native code.
 		/// </summary>
-		public static unsafe void CopyFrom(cColor* A_0, cColor* A_1)
+		public static unsafe void CopyFrom(cColor* pColor, cColor* pSource)
 		{
-			NWrapper.NativeColor___ctor_2(A_0, A_1);
+			NWrapper.NativeColor___ctor_2(pColor, pSource);
 		}
 
-		public static unsafe void Destroy(cColor* A_0)
+		public static unsafe void Destroy(cColor* pColor)
 		{
-			NWrapper.NativeColor___dtor_8(A_0);
+			NWrapper.NativeColor___dtor_8(pColor);
 		}
 	}
 }
