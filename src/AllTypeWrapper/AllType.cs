@@ -65,7 +65,7 @@ namespace TeltaTro.AllTypeWrapper
 
         unsafe public void* GetUnManagedInternal()
         {
-            return (void*)m_pAllType;
+            return m_pAllType;
         }
 
 
@@ -145,7 +145,7 @@ namespace TeltaTro.AllTypeWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         public bool AllTypeToGeoObject(ref mGeoObject ppObj)
         {
-            return AllTypeToGeoObject(ppObj, (mCoordSys)null);
+            return AllTypeToGeoObject(ppObj, null);
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace TeltaTro.AllTypeWrapper
 		{
 			// Passing the raw key with null asks the constructor for a new wrapper; the native key
 			// is read during that constructor.
-			mMIDataKey newKey = new mMIDataKey((void*)m_pKey, null);
+			mMIDataKey newKey = new mMIDataKey(m_pKey, null);
 			// This keeps this wrapper alive until the copy has read m_pKey, so a finalizer cannot
 			// free the key partway through.
 			GC.KeepAlive(this);

@@ -65,19 +65,19 @@ namespace TeltaTro.ApplicationWrapper
             int preferredLanguage, string coordinateSystemSetPath, int arcNodeResolution)
         {
             //Init to NULL in case exception is raised while creating internal stuff
-            m_pInstanceData         =(Ixbemex.InstanceData *) (UIntPtr)0;
-            m_pJGD                   =(Ixbemex.JGD *) (UIntPtr)0;
-            m_pNADCON                =(Ixbemex.NADCON *) (UIntPtr)0;
-            m_pRGF93                 =(Ixbemex.RGF93 *) (UIntPtr)0;
-            m_pNTv2                  =(Ixbemex.NTv2 *) (UIntPtr)0;
-            m_pVectorSymbolInfo      =(VectorSymbolInfo *) (UIntPtr)0;
-            m_pBitmapSymbolCache     =(BitmapSymbolCache *) (UIntPtr)0;
-            m_pProjectionAliasConverterCallback=(Ixbemex.ProjectionAliasConverterCallback *) (UIntPtr)0;
-            m_pChangeManager         =(Ixbemex.MIChangeManager *) (UIntPtr)0;
-            m_pAppSelection          =(MIAppSelection *) (UIntPtr)0;
-            m_pApp                   =(Ixbemex.MIApplication *) (UIntPtr)0;
-            m_pDAE                   =(Ixbemex.MIDataAccessEngine *) (UIntPtr)0;
-            m_pCP                    =(CommandProcessor *) (UIntPtr)0;
+            m_pInstanceData         = null;
+            m_pJGD                   = null;
+            m_pNADCON                = null;
+            m_pRGF93                 = null;
+            m_pNTv2                  = null;
+            m_pVectorSymbolInfo      = null;
+            m_pBitmapSymbolCache     = null;
+            m_pProjectionAliasConverterCallback = null;
+            m_pChangeManager         = null;
+            m_pAppSelection          = null;
+            m_pApp                   = null;
+            m_pDAE                   = null;
+            m_pCP                    = null;
 
             m_bUseCallContext =true; //default
 
@@ -91,19 +91,19 @@ namespace TeltaTro.ApplicationWrapper
         unsafe public mMIApp()
         {
             //Init to NULL in case exception is raised while creating internal stuff
-            m_pInstanceData         =(Ixbemex.InstanceData *) (UIntPtr)0;
-            m_pJGD                   =(Ixbemex.JGD *) (UIntPtr)0;
-            m_pNADCON                =(Ixbemex.NADCON *) (UIntPtr)0;
-            m_pRGF93                 =(Ixbemex.RGF93 *) (UIntPtr)0;
-            m_pNTv2                  =(Ixbemex.NTv2 *) (UIntPtr)0;
-            m_pVectorSymbolInfo      =(VectorSymbolInfo *) (UIntPtr)0;
-            m_pBitmapSymbolCache     =(BitmapSymbolCache *) (UIntPtr)0;
-            m_pProjectionAliasConverterCallback =(Ixbemex.ProjectionAliasConverterCallback *) (UIntPtr)0;
-            m_pChangeManager         =(Ixbemex.MIChangeManager *) (UIntPtr)0;
-            m_pAppSelection          =(MIAppSelection *) (UIntPtr)0;
-            m_pApp                   =(Ixbemex.MIApplication *) (UIntPtr)0;
-            m_pDAE                   =(Ixbemex.MIDataAccessEngine *) (UIntPtr)0;
-            m_pCP                    =(CommandProcessor *) (UIntPtr)0;
+            m_pInstanceData         = null;
+            m_pJGD                   = null;
+            m_pNADCON                = null;
+            m_pRGF93                 = null;
+            m_pNTv2                  = null;
+            m_pVectorSymbolInfo      = null;
+            m_pBitmapSymbolCache     = null;
+            m_pProjectionAliasConverterCallback = null;
+            m_pChangeManager         = null;
+            m_pAppSelection          = null;
+            m_pApp                   = null;
+            m_pDAE                   = null;
+            m_pCP                    = null;
 
             m_bUseCallContext =true; //default
 
@@ -131,7 +131,7 @@ namespace TeltaTro.ApplicationWrapper
         unsafe public bool ClearInstanceData()
         {
             // Passing null unbinds any instance data from the current context.
-            return Module1.SetInstanceData ((Ixbemex.InstanceData *) (UIntPtr)0);
+            return Module1.SetInstanceData (null);
         }
 
         //
@@ -167,13 +167,13 @@ namespace TeltaTro.ApplicationWrapper
         unsafe public bool AppendBrushBitmap(IntPtr hPatternBitmap)
         {
             // The HBITMAP is passed through as a raw native pointer.
-            return Module1.AppendBrushBitmap((HBITMAP__*)(void*)hPatternBitmap);
+            return Module1.AppendBrushBitmap((HBITMAP__*)hPatternBitmap);
         }
 
         unsafe public Ixbemex.ExprPacket *MakeExprPacket(string pmstrExpr, TeltaTro.DataAccessWrapper.mMITable pmTable)
         {
             // With no data engine given, a null engine pointer is used.
-            return this.MakeExprPacket(pmstrExpr, pmTable, (MIDataEngine *)0);
+            return this.MakeExprPacket(pmstrExpr, pmTable, null);
         }
         unsafe public Ixbemex.ExprPacket *MakeExprPacket(string pmstrExpr, TeltaTro.DataAccessWrapper.mMITable pmTable, MIDataEngine *pDataEngine)
         {
@@ -187,7 +187,7 @@ namespace TeltaTro.ApplicationWrapper
             // After destroying the instance data the pointer is nulled so a second Cleanup does
             // not reuse it.
             Module1.DestroyUtilityInstanceData (false, false);
-            m_pInstanceData = (Ixbemex.InstanceData *)0L;
+            m_pInstanceData = null;
 
             // The slot is freed only in call-context mode, the default set by both constructors.
             if (m_bUseCallContext)
@@ -222,15 +222,15 @@ namespace TeltaTro.ApplicationWrapper
         unsafe private void Cleanup()
         {
             NativeMethods.DestroyAppSelection(m_pAppSelection);
-            m_pAppSelection = (MIAppSelection *)0;
+            m_pAppSelection = null;
             NativeMethods.DestroyChangeManager(m_pChangeManager);
-            m_pChangeManager = (Ixbemex.MIChangeManager *)0;
+            m_pChangeManager = null;
             NativeMethods.DestroyCommandProcessor(m_pCP);
-            m_pCP = (CommandProcessor *)0;
+            m_pCP = null;
             NativeMethods.DestroyDataAccessEngine(m_pDAE);
-            m_pDAE = (Ixbemex.MIDataAccessEngine *)0;
+            m_pDAE = null;
             NativeMethods.DestroyMIApplication(m_pApp);
-            m_pApp = (Ixbemex.MIApplication *)0;
+            m_pApp = null;
             if (m_pInstanceData != null)
             {
                 // The engine destroys the instance data bound to this thread, so bind ours first.

@@ -21,8 +21,8 @@ namespace TeltaTro.CoordSysWrapper
 		/// </summary>
 		public unsafe mCSysUSNGrid()
 		{
-			this.m_pSrcCSys = default(Ixbemex.CSYS*);
-			this.m_pCSysUSNGrid = default(Ixbemex.CSysUSNGrid*);
+			this.m_pSrcCSys = null;
+			this.m_pCSysUSNGrid = null;
 		}
 
 		/// <summary>

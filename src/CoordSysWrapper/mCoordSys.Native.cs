@@ -70,7 +70,7 @@ namespace TeltaTro.CoordSysWrapper
 			fixed (LPoint* p1 = &pPnt1, p2 = &pPnt2)
 			fixed (DistCalcType* pOut = &DistCalcOut)
 			{
-				dDist = Module1.SysDistance(m_pInternal, p1, p2, (MIUNIT)((short)DistUnits), bStraightLine, DistCalcIn, pOut);
+				dDist = Module1.SysDistance(m_pInternal, p1, p2, (MIUNIT)DistUnits, bStraightLine, DistCalcIn, pOut);
 			}
 			GC.KeepAlive(this);
 			return dDist;
@@ -82,7 +82,7 @@ namespace TeltaTro.CoordSysWrapper
 			fixed (DPoint* p1 = &pPnt1, p2 = &pPnt2)
 			fixed (DistCalcType* pOut = &DistCalcOut)
 			{
-				dDist = Module1.Distance(m_pInternal, p1, p2, (MIUNIT)((short)DistUnits), (MIUNIT)((short)CoordUnits), bStraightLine, DistCalcIn, pOut);
+				dDist = Module1.Distance(m_pInternal, p1, p2, (MIUNIT)DistUnits, (MIUNIT)CoordUnits, bStraightLine, DistCalcIn, pOut);
 			}
 			GC.KeepAlive(this);
 			return dDist;
@@ -95,7 +95,7 @@ namespace TeltaTro.CoordSysWrapper
 			fixed (DPoint* pPnt = &pSysPnt)
 			fixed (double* pX = &pXWidth, pY = &pYWidth)
 			{
-				bRet = Module1.DistToXYFromPnt(m_pInternal, pPnt, dWidth, pX, pY, (MIUNIT)((short)DistUnits), DistCalc);
+				bRet = Module1.DistToXYFromPnt(m_pInternal, pPnt, dWidth, pX, pY, (MIUNIT)DistUnits, DistCalc);
 			}
 			GC.KeepAlive(this);
 			return bRet;
@@ -108,7 +108,7 @@ namespace TeltaTro.CoordSysWrapper
 			fixed (LPoint* pPnt = &pSysPnt)
 			fixed (int* pX = &pXWidth, pY = &pYWidth)
 			{
-				bRet = Module1.DistToXYFromPnt(m_pInternal, pPnt, dWidth, pX, pY, (MIUNIT)((short)DistUnits), DistCalc);
+				bRet = Module1.DistToXYFromPnt(m_pInternal, pPnt, dWidth, pX, pY, (MIUNIT)DistUnits, DistCalc);
 			}
 			GC.KeepAlive(this);
 			return bRet;

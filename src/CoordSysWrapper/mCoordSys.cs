@@ -209,13 +209,13 @@ namespace TeltaTro.CoordSysWrapper
 			double OriginLatitude, double StandardParallel1, double StandardParallel2, double Azimuth, double ScaleFactor, 
 			double FalseEasting, double FalseNorthing, double Range, double Bearing, TeltaTro.Geometry.DistanceUnit AffineUnits, [MarshalAs(UnmanagedType.U1)]bool bUseBounds)
 		{
-			// Each managed enum goes through short to line up with the native enum values. The two
+			// Each managed enum casts straight to its native twin, which shares its numbering. The two
 			// 0L arguments are passed as fixed zeros and cannot be set by callers. Bearing comes
 			// last in the native signature, after bUseBounds, although it sits earlier in this
 			// method's parameter list.
-			CSYS* pCsys = Module1.CreateCSYSFromParameters((CSYS_TYPE)((short)type), 0L, (MIUNIT)((short)Units), OriginLongitude, 
+			CSYS* pCsys = Module1.CreateCSYSFromParameters((CSYS_TYPE)type, 0L, (MIUNIT)Units, OriginLongitude, 
 				OriginLatitude, StandardParallel1, StandardParallel2, Azimuth, ScaleFactor, FalseEasting, FalseNorthing, Range, 
-				0L, 0L, (MIUNIT)((short)AffineUnits), bUseBounds, Bearing);			
+				0L, 0L, (MIUNIT)AffineUnits, bUseBounds, Bearing);			
 
 			if (pCsys != null)
 			{
@@ -413,9 +413,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidEllipsoid(mEllipsoid ellipsoid)
 		{
-			// The ellipsoid value goes through byte, so only its low 8 bits reach the native
-			// check.
-			bool retval = Module1.IsValidEllipsoid((MIELLIPSOID)((byte)ellipsoid));
+			bool retval = Module1.IsValidEllipsoid((MIELLIPSOID)ellipsoid);
 			return retval;
 		}
 
@@ -451,7 +449,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// Reports how many double parameters the given projection type expects, which a caller
 			// needs in order to size a parameter list.
-			int retval = Module1.CountCSYSDoubleParms((CSYS_TYPE)((short)type));
+			int retval = Module1.CountCSYSDoubleParms((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -474,7 +472,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidCSYSType(mCoordSysType type)
 		{
-			bool retval = Module1.IsValidCSYSType((CSYS_TYPE)((short)type));
+			bool retval = Module1.IsValidCSYSType((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -502,7 +500,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// Distance, area and paper units all go through the same native IsValidUnit check,
 			// because they share MIUNIT's numbering.
-			bool retval = Module1.IsValidUnit((MIUNIT)((short)unit));
+			bool retval = Module1.IsValidUnit((MIUNIT)unit);
 			return retval;
 		}
 
@@ -526,7 +524,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidAreaUnit(TeltaTro.Geometry.AreaUnit unit)
 		{
-			bool retval = Module1.IsValidUnit((MIUNIT)((short)unit));
+			bool retval = Module1.IsValidUnit((MIUNIT)unit);
 			return retval;
 		}
 
@@ -551,7 +549,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidPaperUnit(TeltaTro.Geometry.PaperUnit unit)
 		{
-			bool retval = Module1.IsValidUnit((MIUNIT)((short)unit));
+			bool retval = Module1.IsValidUnit((MIUNIT)unit);
 			return retval;
 		}
 
@@ -569,7 +567,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// Unlike IsValidUnit, this also rejects units that are valid but are not pure distance
 			// units, such as area units.
-			bool retval = Module1.IsDistanceUnit((MIUNIT)((short)unit));
+			bool retval = Module1.IsDistanceUnit((MIUNIT)unit);
 			return retval;
 		}
 
@@ -580,7 +578,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// On error the result is -1 cast to AreaUnit, not a named member, so callers should
 			// check it before using it as a real unit.
-			TeltaTro.Geometry.AreaUnit retval = Module1.GetUnitSquareCounterpart((MIUNIT)((short)unit));
+			TeltaTro.Geometry.AreaUnit retval = Module1.GetUnitSquareCounterpart((MIUNIT)unit);
 			return retval;
 		}
 
@@ -598,7 +596,7 @@ namespace TeltaTro.CoordSysWrapper
 				// sLen = 10 gives (10 + 1) * 2 = 22 bytes. A negative sLen produces a negative
 				// product that wraps to a huge ulong when cast.
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
-				bool bRet = Module1.GetUnitKeyword((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitKeyword((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					// The string is read up to the first null, so the native call must terminate
@@ -607,7 +605,7 @@ namespace TeltaTro.CoordSysWrapper
 				}
 				// The buffer is freed on both success and failure. If anything above throws, it is
 				// not freed.
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -624,14 +622,14 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				// Same buffer rule: sLen + 1 characters, so the terminator always fits.
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
-				bool bRet = Module1.GetUnitAbbr((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitAbbr((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
 				// Freed whether or not the lookup succeeded; pName keeps its old value when the
 				// lookup fails.
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -648,12 +646,12 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				// Same buffer rule: sLen + 1 characters, so the terminator always fits.
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
-				bool bRet = Module1.GetUnitFullName((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitFullName((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -671,12 +669,12 @@ namespace TeltaTro.CoordSysWrapper
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
 				// Area units are looked up through the same MIUNIT keyword table as distance
 				// units.
-				bool bRet = Module1.GetUnitKeyword((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitKeyword((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -693,12 +691,12 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
 				// Area units share the MIUNIT abbreviation lookup.
-				bool bRet = Module1.GetUnitAbbr((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitAbbr((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -715,12 +713,12 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
 				// Area units share the MIUNIT full-name lookup.
-				bool bRet = Module1.GetUnitFullName((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitFullName((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -737,12 +735,12 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
 				// Paper units share the MIUNIT keyword lookup.
-				bool bRet = Module1.GetUnitKeyword((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitKeyword((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -759,12 +757,12 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
 				// Paper units share the MIUNIT abbreviation lookup.
-				bool bRet = Module1.GetUnitAbbr((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitAbbr((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -781,12 +779,12 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				char* pTemp = (char*)Module1.AllocateMemory((ulong)((sLen + 1) * sizeof(char)));
 				// Paper units share the MIUNIT full-name lookup.
-				bool bRet = Module1.GetUnitFullName((MIUNIT)((short)unit), pTemp, sLen);
+				bool bRet = Module1.GetUnitFullName((MIUNIT)unit, pTemp, sLen);
 				if (bRet)
 				{
 					pName = new string(pTemp);
 				}
-				Module1.FreeMemory((void*)(pTemp));
+				Module1.FreeMemory(pTemp);
 				return bRet;
 			}
 		}
@@ -799,7 +797,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// This is a per-projection-type query; it tells a caller whether OriginLatitude
 			// matters when building from user-defined parameters.
-			bool retval = Module1.CSYSTypeHasOriginLatitude((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasOriginLatitude((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -809,7 +807,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasOriginLongitude(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasOriginLongitude((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasOriginLongitude((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -819,7 +817,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasStandardParallelOne(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasStandardParallelOne((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasStandardParallelOne((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -829,7 +827,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasStandardParallelTwo(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasStandardParallelTwo((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasStandardParallelTwo((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -839,7 +837,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasAzimuth(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasAzimuth((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasAzimuth((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -849,7 +847,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasScaleFactor(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasScaleFactor((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasScaleFactor((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -859,7 +857,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasFalseEasting(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasFalseEasting((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasFalseEasting((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -869,7 +867,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasFalseNorthing(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasFalseNorthing((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasFalseNorthing((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -879,7 +877,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasRange(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasRange((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasRange((CSYS_TYPE)type);
 			return retval;
 		}
 
@@ -889,7 +887,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasBearing(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasBearing((CSYS_TYPE)((short)type));
+			bool retval = Module1.CSYSTypeHasBearing((CSYS_TYPE)type);
 			return retval;
 		}
 

@@ -77,33 +77,33 @@ namespace TeltaTro.DataAccessWrapper
 		public mMITable OpenTable(string kpchDataspec, mMetadata pmdt)
 		{
 			// Convenience overloads pass null for every parameter the caller leaves out.
-			return this.OpenTable(kpchDataspec, pmdt, (mMITableSessionMetadata)null);
+			return this.OpenTable(kpchDataspec, pmdt, null);
 		}
 
 		public mMITable OpenTable(string FileName, mMITableSessionMetadata pmdtSession)
 		{
-			return this.OpenTable(FileName, pmdtSession, (string)null);
+			return this.OpenTable(FileName, pmdtSession, null);
 		}
 
 		public mMITable OpenTable(string FileName)
 		{
-			return this.OpenTable(FileName, (mMITableSessionMetadata)null, (string)null);
+			return this.OpenTable(FileName, (mMITableSessionMetadata)null, null);
 		}
 
 		public mMITable CreateTable(string kpchDataspec, mMetadata pmdt)
 		{
-			return this.CreateTable(kpchDataspec, pmdt, (mMITableSessionMetadata)null);
+			return this.CreateTable(kpchDataspec, pmdt, null);
 		}
 
 		public mMetadata MetadataFromFileSpec(string FileName)
 		{
-			return this.MetadataFromFileSpec(FileName, (string)null);
+			return this.MetadataFromFileSpec(FileName, null);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool WriteTabFile(string pszDataspec, mMetadata pMetadata)
 		{
-			return mMIDataAccessEngine.WriteTabFile(pszDataspec, pMetadata, (string)null);
+			return mMIDataAccessEngine.WriteTabFile(pszDataspec, pMetadata, null);
 		}
 
 		/// <summary>
@@ -126,7 +126,7 @@ namespace TeltaTro.DataAccessWrapper
 		/// </summary>
 		public unsafe mMITable OpenTable(string kpchDataspec, mMetadata pmdt, mMITableSessionMetadata pmdtSession)
 		{
-			return this.OpenTable(kpchDataspec, pmdtSession, (string)null);
+			return this.OpenTable(kpchDataspec, pmdtSession, null);
 		}
 
 		public unsafe mMITable OpenTable(string FileName, mMITableSessionMetadata pmdtSession, string alias)

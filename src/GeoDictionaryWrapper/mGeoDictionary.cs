@@ -14,7 +14,7 @@ namespace TeltaTro.GeoDictionaryWrapper
 
         unsafe internal mGeoDictionary ()
         {
-            m_pInternal =(GeoDictionary *) (UIntPtr)0;
+            m_pInternal = null;
             m_FilePath = null;
             // Keeps this object reachable until construction finishes, so the finalizer cannot run
             // Cleanup on a half-built instance.

@@ -60,7 +60,7 @@ namespace TeltaTro.GeoObjectWrapper
             DPoint pnt = new DPoint();
             fixed (DistCalcType* pCalcOut = &CalcDistType)
             {
-                NativeMethods.PointAtDistance(m_pObj, PolyIndex, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), Distance, (Ixbemex.MIUNIT)((short)Units), InputDistType, pCalcOut, &pnt);
+                NativeMethods.PointAtDistance(m_pObj, PolyIndex, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), Distance, (Ixbemex.MIUNIT)Units, InputDistType, pCalcOut, &pnt);
             }
             GC.KeepAlive(pCoordSys);
             GC.KeepAlive(this);

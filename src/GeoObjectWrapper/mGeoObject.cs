@@ -70,7 +70,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public void* GetUnManagedInternal()
         {
-            return (void*)m_pObj;
+            return m_pObj;
         }
 
 
@@ -129,12 +129,12 @@ namespace TeltaTro.GeoObjectWrapper
         
         public static mGeoObject CreateObjWithData(eObjectType ot, LPoint[] Nodes)
         {
-            return CreateObjWithData(ot, Nodes, (double[])null, (double[])null);
+            return CreateObjWithData(ot, Nodes, null, null);
         }
 
         public static mGeoObject CreateObjWithData(eObjectType ot, DPoint[] Nodes, mCoordSys pCoordSys, Int32 numNodes)
         {
-            return CreateObjWithData(ot, Nodes, pCoordSys, (double[])null, (double[])null, numNodes);
+            return CreateObjWithData(ot, Nodes, pCoordSys, null, null, numNodes);
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace TeltaTro.GeoObjectWrapper
         public static bool operator !=(mGeoObject lhs, mGeoObject rhs)
         {
             // Exact inverse of ==, including the null cases.
-            return !(lhs == rhs) ? true : false;
+            return !(lhs == rhs);
         }
         # endregion
 

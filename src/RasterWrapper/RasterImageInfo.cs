@@ -60,7 +60,7 @@ namespace TeltaTro.RasterWrapper
         /// </summary>
         unsafe public virtual void* GetInternal()
         {
-            return (void*)m_pRasterInternal;
+            return m_pRasterInternal;
         }
 
         #endregion
@@ -136,7 +136,7 @@ namespace TeltaTro.RasterWrapper
 
         unsafe public override void* GetInternal()
         {
-            return (void*)m_pGridInternal;
+            return m_pGridInternal;
         }
 
         #endregion
@@ -271,7 +271,7 @@ namespace TeltaTro.RasterWrapper
 
         unsafe public override void* GetInternal()
         {
-            return (void*)m_pWMSInternal;
+            return m_pWMSInternal;
         }
 
         #endregion

@@ -83,7 +83,7 @@ namespace TeltaTro.RasterWrapper
         /// </summary>
         unsafe public static mImageRegistrationInfo Create ( Ixbemex.ImageRegistrationInfo* pInternal, [MarshalAs(UnmanagedType.U1)] bool bOwnInternal)
 		{
-            if(pInternal ==(Ixbemex.ImageRegistrationInfo*) (UIntPtr)0)
+            if(pInternal == null)
                 return null;
 			
 			return new mImageRegistrationInfo (pInternal, bOwnInternal);
@@ -91,7 +91,7 @@ namespace TeltaTro.RasterWrapper
    
         unsafe public void* GetInternal()
         {
-            return (void *) m_pInternal;
+            return m_pInternal;
         }
         
 		unsafe public void SetInternal(void *pInt)

@@ -13,7 +13,7 @@ namespace TeltaTro.SelectionWrapper
         unsafe public mAppSelection (mMIApp _app)
         {
             // Null first, so the pointer is defined if creating the engine throws.
-            m_pInternal = (MIAppSelection *)null;
+            m_pInternal = null;
             m_pmDAE = new TeltaTro.DataAccessWrapper.mMIDataAccessEngine(_app);
 
             // The selection pointer is borrowed from the application and never freed here, so the

@@ -70,7 +70,7 @@ namespace TeltaTro.StylesWrapper
 				
 			if (!object.Equals(lhs, null)  && !object.Equals(rhs,null))
                 {
-				bool result = NWrapper.NativePen__opequ(lhs.m_pInternal, (Ixbemex.cPen*)rhs.m_pInternal);
+				bool result = NWrapper.NativePen__opequ(lhs.m_pInternal, rhs.m_pInternal);
 				// Keeps both wrappers reachable until the native comparison returns, so a
 				// finalizer cannot release the pens mid-call.
 				GC.KeepAlive(lhs);

@@ -69,7 +69,7 @@ namespace TeltaTro.StylesWrapper
 				return true;
 			if (!object.Equals(lhs, null) && !object.Equals(rhs, null))
 			{
-				bool bResult = NWrapper.NativeBrush__opequ(lhs.m_pInternal, (Ixbemex.cBrush*)rhs.m_pInternal);
+				bool bResult = NWrapper.NativeBrush__opequ(lhs.m_pInternal, rhs.m_pInternal);
 				// Keeps both wrappers reachable until the native comparison returns.
 				GC.KeepAlive(lhs);
 				GC.KeepAlive(rhs);

@@ -56,12 +56,12 @@ namespace TeltaTro.StylesWrapper
 		{
 			// Returns the same pointer as GetUnManagedcEffSymbolInternal, so ISymbol callers get
 			// this wrapper's native symbol.
-			return (void*)m_pInternal;
+			return m_pInternal;
 		}
 
 		unsafe public void* GetUnManagedcEffSymbolInternal()
 		{
-			return (void*)m_pInternal;
+			return m_pInternal;
 		}
 
 		public static bool operator !=(mEffSymbol lhs, mEffSymbol rhs)

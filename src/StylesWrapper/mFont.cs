@@ -66,7 +66,7 @@ namespace TeltaTro.StylesWrapper
 				return true;
 			if (!object.Equals(lhs, null) && !object.Equals(rhs, null))
 			{
-				bool bResult = NWrapper.NativeFont__opequ(lhs.m_pInternal, (Ixbemex.cFont*)rhs.m_pInternal);
+				bool bResult = NWrapper.NativeFont__opequ(lhs.m_pInternal, rhs.m_pInternal);
 				// Keeps both wrappers reachable until the native comparison returns.
 				GC.KeepAlive(lhs);
 				GC.KeepAlive(rhs);
