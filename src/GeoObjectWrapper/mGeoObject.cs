@@ -53,8 +53,8 @@ namespace TeltaTro.GeoObjectWrapper
         {
 
             m_bOwnsInternal = true;
-            // Object type 0 is passed as the default type.
-            m_pObj = NativeMethods.CreateGeoObject((Ixbemex.OBJECT_TYPE)0);
+            // A region is the default type.
+            m_pObj = NativeMethods.CreateGeoObject((Ixbemex.OBJECT_TYPE)eObjectType.Region);
         }
         #endregion                
 
