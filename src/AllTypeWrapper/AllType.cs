@@ -88,24 +88,10 @@ namespace TeltaTro.AllTypeWrapper
         }
 
 
-        /// <summary>
-        /// Normalises the flag to a plain true or false before passing it to the typed reset
-        /// overload.
-        /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public bool ResetAllTypeBoolean([MarshalAs(UnmanagedType.U1)] bool b)
         {
-            bool bBool;
-
-            if (!b)
-            {
-                bBool = false;
-            }
-            else
-            {
-                bBool = true;
-            }
-            return ResetAllType(bBool);
+            return ResetAllType(b);
         }
 
         #region Methods by Type to get the Data

@@ -277,8 +277,7 @@ namespace TeltaTro.CoordSysWrapper
 			// only the distance is returned.
 			DistCalcType DistCalcOut = DistCalcType.DIST_SPHERICAL;
 			// Always requests DIST_SPHERICAL, regardless of the coordinate system.
-			double dDist = this.SysDistance(ref pPnt1, ref pPnt2, DistUnits, bStraightLine, DistCalcType.DIST_SPHERICAL, ref DistCalcOut);
-			return dDist;
+			return this.SysDistance(ref pPnt1, ref pPnt2, DistUnits, bStraightLine, DistCalcType.DIST_SPHERICAL, ref DistCalcOut);
 		}
 
 		///<Summary>Calculates the Distance between a location and a specified projection's system coordinates.</Summary>
@@ -300,9 +299,7 @@ namespace TeltaTro.CoordSysWrapper
 			DistCalcType DistCalcOut = DistCalcType.DIST_SPHERICAL;
 			// The algorithm the native side reports using is dropped; call the overload with a ref
 			// DistCalcType to see it.
-			double dDist = this.SysDistance(ref pPnt1, ref pPnt2, DistUnits, bStraightLine, DistCalcIn, ref DistCalcOut);
-
-			return dDist;
+			return this.SysDistance(ref pPnt1, ref pPnt2, DistUnits, bStraightLine, DistCalcIn, ref DistCalcOut);
 		}
 
 		///<Summary>Calculates the Distance.</Summary>
@@ -328,8 +325,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			DistCalcType DistCalcOut = DistCalcType.DIST_SPHERICAL;
 			// Always requests DIST_SPHERICAL, and the algorithm actually used is thrown away.
-			double dDist = this.Distance(ref pPnt1, ref pPnt2, DistUnits, CoordUnits, bStraightLine, DistCalcType.DIST_SPHERICAL, ref DistCalcOut);
-			return dDist;
+			return this.Distance(ref pPnt1, ref pPnt2, DistUnits, CoordUnits, bStraightLine, DistCalcType.DIST_SPHERICAL, ref DistCalcOut);
 		}
 
 		///<Summary>Calculates the Distance.</Summary>
@@ -357,9 +353,7 @@ namespace TeltaTro.CoordSysWrapper
 			DistCalcType DistCalcOut = DistCalcType.DIST_SPHERICAL;
 			// Passes the caller's algorithm through but returns only the distance, dropping the
 			// algorithm actually used.
-			double dDist = this.Distance(ref pPnt1, ref pPnt2, DistUnits, CoordUnits, bStraightLine, DistCalcIn, ref DistCalcOut);
-
-			return dDist;
+			return this.Distance(ref pPnt1, ref pPnt2, DistUnits, CoordUnits, bStraightLine, DistCalcIn, ref DistCalcOut);
 		}
 
 		///<summary>Converts the number of system coordinate units in distance to 
@@ -374,9 +368,7 @@ namespace TeltaTro.CoordSysWrapper
 		public bool DistToXYFromPnt(ref TeltaTro.Geometry.DPoint pSysPnt, double dWidth, ref double pXWidth, ref double pYWidth, TeltaTro.Geometry.DistanceUnit DistUnits)
 		{
 			// Always uses spherical distance calculation for this conversion.
-			bool bRet = this.DistToXYFromPnt(ref pSysPnt, dWidth, ref pXWidth, ref pYWidth, DistUnits, DistCalcType.DIST_SPHERICAL);
-			
-			return bRet;
+			return this.DistToXYFromPnt(ref pSysPnt, dWidth, ref pXWidth, ref pYWidth, DistUnits, DistCalcType.DIST_SPHERICAL);
 		}
 
 		///<summary>Converts the number of system coordinate units in distance to an integer in a horizontal and 
@@ -391,9 +383,7 @@ namespace TeltaTro.CoordSysWrapper
 		public bool DistToXYFromPnt(ref TeltaTro.Geometry.LPoint pSysPnt, double dWidth, ref int pXWidth, ref int pYWidth, TeltaTro.Geometry.DistanceUnit DistUnits)
 		{
 			// Same as the DPoint overload, but the results are written to integer widths.
-			bool bRet = this.DistToXYFromPnt(ref pSysPnt, dWidth, ref pXWidth, ref pYWidth, DistUnits, DistCalcType.DIST_SPHERICAL);
-			
-			return bRet;
+			return this.DistToXYFromPnt(ref pSysPnt, dWidth, ref pXWidth, ref pYWidth, DistUnits, DistCalcType.DIST_SPHERICAL);
 		}
 
 		///<Summary>Tests whether a member of the MIELLIPSOID enum corresponds to a valid ellipsoid.</Summary>
@@ -413,8 +403,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidEllipsoid(mEllipsoid ellipsoid)
 		{
-			bool retval = Module1.IsValidEllipsoid((MIELLIPSOID)ellipsoid);
-			return retval;
+			return Module1.IsValidEllipsoid((MIELLIPSOID)ellipsoid);
 		}
 
 		///<Summary>Tests whether a member of the MIDATUM enum corresponds to a valid datum.</Summary>
@@ -435,8 +424,7 @@ namespace TeltaTro.CoordSysWrapper
 		public static bool IsValidDatum(mDatumID datum)
 		{
 			// The datum value is passed as a short rather than as the native enum type.
-			bool retval = Module1.IsValidDatum((short)datum);
-			return retval;
+			return Module1.IsValidDatum((short)datum);
 		}
 
 		///<Summary>Returns the number of coordinate system parameters that parametrise a given projection.</Summary>
@@ -449,8 +437,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// Reports how many double parameters the given projection type expects, which a caller
 			// needs in order to size a parameter list.
-			int retval = Module1.CountCSYSDoubleParms((CSYS_TYPE)type);
-			return retval;
+			return Module1.CountCSYSDoubleParms((CSYS_TYPE)type);
 		}
 
 		///<Summary>Tests value for membership of the mCoordSysType enum </Summary>
@@ -472,8 +459,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidCSYSType(mCoordSysType type)
 		{
-			bool retval = Module1.IsValidCSYSType((CSYS_TYPE)type);
-			return retval;
+			return Module1.IsValidCSYSType((CSYS_TYPE)type);
 		}
 
 		///<Summary>Tests value for membership of the DistanceUnit enum </Summary>
@@ -500,8 +486,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// Distance, area and paper units all go through the same native IsValidUnit check,
 			// because they share MIUNIT's numbering.
-			bool retval = Module1.IsValidUnit((MIUNIT)unit);
-			return retval;
+			return Module1.IsValidUnit((MIUNIT)unit);
 		}
 
 		///<Summary>Tests value for membership of the AreaUnit enum </Summary>
@@ -524,8 +509,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidAreaUnit(TeltaTro.Geometry.AreaUnit unit)
 		{
-			bool retval = Module1.IsValidUnit((MIUNIT)unit);
-			return retval;
+			return Module1.IsValidUnit((MIUNIT)unit);
 		}
 
 		///<Summary>Tests value for membership of the PaperUnit enum </Summary>
@@ -549,8 +533,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsValidPaperUnit(TeltaTro.Geometry.PaperUnit unit)
 		{
-			bool retval = Module1.IsValidUnit((MIUNIT)unit);
-			return retval;
+			return Module1.IsValidUnit((MIUNIT)unit);
 		}
 
 		///<Summary>Tests whether a member of the DistanceUnit enum corresponds to a distance unit.</Summary>
@@ -567,8 +550,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// Unlike IsValidUnit, this also rejects units that are valid but are not pure distance
 			// units, such as area units.
-			bool retval = Module1.IsDistanceUnit((MIUNIT)unit);
-			return retval;
+			return Module1.IsDistanceUnit((MIUNIT)unit);
 		}
 
 		///<Summary>Returns the counterpart AreaUnit value for the given distance unit.</Summary>
@@ -578,8 +560,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// On error the result is -1 cast to AreaUnit, not a named member, so callers should
 			// check it before using it as a real unit.
-			TeltaTro.Geometry.AreaUnit retval = Module1.GetUnitSquareCounterpart((MIUNIT)unit);
-			return retval;
+			return Module1.GetUnitSquareCounterpart((MIUNIT)unit);
 		}
 
 		///<Summary>Retrieves the keyword corresponding to a valid DistanceUnit member.</Summary>
@@ -797,8 +778,7 @@ namespace TeltaTro.CoordSysWrapper
 		{
 			// This is a per-projection-type query; it tells a caller whether OriginLatitude
 			// matters when building from user-defined parameters.
-			bool retval = Module1.CSYSTypeHasOriginLatitude((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasOriginLatitude((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a longitude of origin parameter.</Summary>
@@ -807,8 +787,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasOriginLongitude(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasOriginLongitude((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasOriginLongitude((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a first standard parallel parameter.</Summary>
@@ -817,8 +796,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasStandardParallelOne(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasStandardParallelOne((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasStandardParallelOne((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a second standard parallel parameter.</Summary>
@@ -827,8 +805,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasStandardParallelTwo(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasStandardParallelTwo((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasStandardParallelTwo((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates an Azimuth parameter.</Summary>
@@ -837,8 +814,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasAzimuth(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasAzimuth((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasAzimuth((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a Scale Factor parameter.</Summary>
@@ -847,8 +823,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasScaleFactor(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasScaleFactor((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasScaleFactor((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a FalseEasting parameter.</Summary>
@@ -857,8 +832,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasFalseEasting(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasFalseEasting((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasFalseEasting((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a FalseNorthing parameter.</Summary>
@@ -867,8 +841,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasFalseNorthing(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasFalseNorthing((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasFalseNorthing((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a Range parameter.</Summary>
@@ -877,8 +850,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasRange(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasRange((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasRange((CSYS_TYPE)type);
 		}
 
 		///<Summary>Reports whether a given projection type incorporates a Bearing parameter.</Summary>
@@ -887,8 +859,7 @@ namespace TeltaTro.CoordSysWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool CSYSTypeHasBearing(mCoordSysType type)
 		{
-			bool retval = Module1.CSYSTypeHasBearing((CSYS_TYPE)type);
-			return retval;
+			return Module1.CSYSTypeHasBearing((CSYS_TYPE)type);
 		}
 
 		/// <summary>

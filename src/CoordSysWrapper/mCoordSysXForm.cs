@@ -21,9 +21,7 @@ namespace TeltaTro.CoordSysWrapper
 		/// </summary>
 		public unsafe void* GetUnManagedInternal()
 		{
-			void* pmInternal;
-			pmInternal = this.m_pInternal;
-			return pmInternal;
+			return this.m_pInternal;
 		}
 
 		public unsafe void SetUnManagedInternal(void* pInternal)
@@ -34,7 +32,6 @@ namespace TeltaTro.CoordSysWrapper
 		public unsafe static mCoordSysXForm InitCXFORM(mCoordSys pSys1, mCoordSys pSys2)
 		{
 			mCoordSysXForm xform;
-			mCoordSysXForm result = null;
 			// Passes null as the third argument. A null result means the engine could not build a
 			// transform between the two systems, and callers get null instead of an exception.
 			Ixbemex.CXFORM* pXForm = Module1.CreateCXFORM((Ixbemex.CSYS*)pSys1.GetUnManagedInternal(), (Ixbemex.CSYS*)pSys2.GetUnManagedInternal(), null);
@@ -46,12 +43,11 @@ namespace TeltaTro.CoordSysWrapper
 			{
 				xform = null;
 			}
-			result = xform;
 			// Keeps both source wrappers alive until the native call has returned, so their
 			// finalizers cannot free the CSYS pointers while the call is still using them.
 			GC.KeepAlive(pSys1);
 			GC.KeepAlive(pSys2);
-			return result;
+			return xform;
 		}
 
 		public unsafe static mCoordSysXForm InitNoOpCXFORM()

@@ -91,9 +91,8 @@ namespace TeltaTro.DBMSWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe bool _ConnectionFailed(Ixbemex.MIConnectionEventData* pData)
 		{
-			mMIConnectionEventData eventData;
 			bool handled = false;
-			eventData = new mMIConnectionEventData(pData);
+			mMIConnectionEventData eventData = new mMIConnectionEventData(pData);
 			if (eventData != null)
 			{
 				// Copies the delegate to a local so a concurrent unsubscribe cannot null it

@@ -30,7 +30,6 @@ namespace TeltaTro.DataAccessWrapper
 		/// </summary>
 		public unsafe mMIDataAccessEngine(mMIApp _app)
 		{
-			void* pMInternal = null;
 			this.m_SQLEngine = null;
 			this.m_pDAE = null;
 			this.m_pCP = null;
@@ -43,12 +42,10 @@ namespace TeltaTro.DataAccessWrapper
 			else
 			{
 				this.m_pDAE = (Ixbemex.MIDataAccessEngine*)_app.GetInternalDataAccessEngine();
-				void* internalCommandProcessor = _app.GetInternalCommandProcessor();
-				pMInternal = internalCommandProcessor;
-				this.m_pCP = (CommandProcessor*)internalCommandProcessor;
+				this.m_pCP = (CommandProcessor*)_app.GetInternalCommandProcessor();
 				// The SQL engine is built from the same command processor and this engine, so both
 				// share the app's native objects.
-				this.m_SQLEngine = new mMISQLEngine(this, (CommandProcessor*)pMInternal);
+				this.m_SQLEngine = new mMISQLEngine(this, this.m_pCP);
 				// Keeps the app alive until its native pointers have been copied.
 				GC.KeepAlive(_app);
 				return;
@@ -57,16 +54,12 @@ namespace TeltaTro.DataAccessWrapper
 
 		public unsafe void* GetInternal()
 		{
-			void* pDAE;
-			pDAE = this.m_pDAE;
-			return pDAE;
+			return this.m_pDAE;
 		}
 
 		public unsafe void* GetCommandProcessor()
 		{
-			void* pCP;
-			pCP = this.m_pCP;
-			return pCP;
+			return this.m_pCP;
 		}
 
 		public mMISQLEngine SQLEngine()

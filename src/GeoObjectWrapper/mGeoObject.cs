@@ -33,8 +33,7 @@ namespace TeltaTro.GeoObjectWrapper
         unsafe public mGeoObject(mGeoObject obj)
         {
             m_bOwnsInternal = true;
-            Ixbemex.GeoObject* geoObjToCopy = obj.m_pObj;
-            m_pObj = NativeMethods.CreateGeoObject(geoObjToCopy);
+            m_pObj = NativeMethods.CreateGeoObject(obj.m_pObj);
 
             // Keeps obj's native object alive while it is being copied.
             GC.KeepAlive(obj);
@@ -161,13 +160,8 @@ namespace TeltaTro.GeoObjectWrapper
         /// </summary>
         unsafe public static mGeoObject OverlapObjects(mGeoObject pObj1, mGeoObject pObj2, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
             // The constant 100 is passed unchanged to every set operation here.
-            Ixbemex.GeoObject* pRetVal = NativeMethods.OverlapObjects(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.OverlapObjects(pObj1.m_pObj, pObj2.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             GC.KeepAlive(pCoordSys);
@@ -177,12 +171,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject IntersectObjects(mGeoObject pObj1, mGeoObject pObj2, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.IntersectObjects(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.IntersectObjects(pObj1.m_pObj, pObj2.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             GC.KeepAlive(pCoordSys);
@@ -191,12 +180,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject EraseObject(mGeoObject pTarget, mGeoObject pCutter, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pTarget.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pCutter.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.EraseObject(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.EraseObject(pTarget.m_pObj, pCutter.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pTarget);
             GC.KeepAlive(pCutter);
             GC.KeepAlive(pCoordSys);
@@ -205,12 +189,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject DifferenceObjects(mGeoObject pTarget, mGeoObject pCutter, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pTarget.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pCutter.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.DifferenceObjects(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.DifferenceObjects(pTarget.m_pObj, pCutter.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pTarget);
             GC.KeepAlive(pCutter);
             GC.KeepAlive(pCoordSys);
@@ -219,12 +198,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject SymmetricDifference(mGeoObject pTarget, mGeoObject pCutter, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pTarget.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pCutter.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.SymmetricDifference(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.SymmetricDifference(pTarget.m_pObj, pCutter.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pTarget);
             GC.KeepAlive(pCutter);
             GC.KeepAlive(pCoordSys);
@@ -233,12 +207,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject OverlayNodes(mGeoObject pTarget, mGeoObject pCutter, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pTarget.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pCutter.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.OverlayNodes(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.OverlayNodes(pTarget.m_pObj, pCutter.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pTarget);
             GC.KeepAlive(pCutter);
             GC.KeepAlive(pCoordSys);
@@ -247,12 +216,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject IntersectNodes(mGeoObject pObj1, mGeoObject pObj2, mCoordSys pCoordSys, Int32 inclParm)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.IntersectNodes(localObj1, localObj2, localpCoordSys, inclParm, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.IntersectNodes(pObj1.m_pObj, pObj2.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), inclParm, 100);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             GC.KeepAlive(pCoordSys);
@@ -261,13 +225,8 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject IntersectNodes2(mGeoObject pObj1, mGeoObject pObj2, mCoordSys pCoordSys, Int32 inclParm)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
             // Unlike the other set operations, a null native result is returned as null.
-            Ixbemex.GeoObject* pRetVal = NativeMethods.IntersectNodes2(localObj1, localObj2, localpCoordSys, inclParm, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.IntersectNodes2(pObj1.m_pObj, pObj2.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), inclParm, 100);
 
             // This early return skips the KeepAlive calls, which are no longer needed once the
             // native call has returned.
@@ -285,11 +244,8 @@ namespace TeltaTro.GeoObjectWrapper
         unsafe public static mGeoObject SelfIntersectNodes(mGeoObject pObject, mCoordSys pCoordSys)
         {
 
-            Ixbemex.GeoObject* localObj1 = pObject.m_pObj;
-            Ixbemex.CSYS* localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
             // Returns null when the native call produces no object.
-            Ixbemex.GeoObject* pRetVal = NativeMethods.SelfIntersectNodes(localObj1, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.SelfIntersectNodes(pObject.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
 
             if (pRetVal == null)
             {
@@ -302,12 +258,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject AdjacentObjects(mGeoObject pObj1, mGeoObject pObj2, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.AdjacentObjects(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.AdjacentObjects(pObj1.m_pObj, pObj2.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             GC.KeepAlive(pCoordSys);
@@ -316,12 +267,7 @@ namespace TeltaTro.GeoObjectWrapper
 
         unsafe public static mGeoObject CombineObjects(mGeoObject pObj1, mGeoObject pObj2, mCoordSys pCoordSys)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            Ixbemex.CSYS* localpCoordSys;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-            localpCoordSys = (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal();
-
-            Ixbemex.GeoObject* pRetVal = NativeMethods.CombineObjects(localObj1, localObj2, localpCoordSys, 100);
+            Ixbemex.GeoObject* pRetVal = NativeMethods.CombineObjects(pObj1.m_pObj, pObj2.m_pObj, (Ixbemex.CSYS*)pCoordSys.GetUnManagedInternal(), 100);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             GC.KeepAlive(pCoordSys);
@@ -337,11 +283,7 @@ namespace TeltaTro.GeoObjectWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public static bool ObjBoundsIntersect(mGeoObject pObj1, mGeoObject pObj2)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            bool boolRetVal;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-
-            boolRetVal = NativeMethods.ObjBoundsIntersect(localObj1, localObj2);
+            bool boolRetVal = NativeMethods.ObjBoundsIntersect(pObj1.m_pObj, pObj2.m_pObj);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             return boolRetVal;
@@ -350,11 +292,7 @@ namespace TeltaTro.GeoObjectWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public static bool ObjBoundsWithinObjBounds(mGeoObject pObj1, mGeoObject pObj2)
         {
-            Ixbemex.GeoObject* localObj1 = pObj1.m_pObj;
-            bool boolRetVal;
-            Ixbemex.GeoObject* localObj2 = pObj2.m_pObj;
-
-            boolRetVal = NativeMethods.ObjBoundsWithinObjBounds(localObj1, localObj2);
+            bool boolRetVal = NativeMethods.ObjBoundsWithinObjBounds(pObj1.m_pObj, pObj2.m_pObj);
             GC.KeepAlive(pObj1);
             GC.KeepAlive(pObj2);
             return boolRetVal;

@@ -16,10 +16,8 @@ namespace TeltaTro.MetadataWrapper
         /// </summary>
         unsafe public mMetadata()
         {
-            m_pInternal = null;
-            Ixbemex.Metadata* pDataIn = NativeMethods.CreateMetadata(null);
-            m_pInternal = pDataIn;
-            if (pDataIn == null)
+            m_pInternal = NativeMethods.CreateMetadata(null);
+            if (m_pInternal == null)
             {
                 throw new OutOfMemoryException();
             }
@@ -30,10 +28,8 @@ namespace TeltaTro.MetadataWrapper
         /// </summary>
         unsafe public mMetadata(Ixbemex.Metadata* pObj)
         {
-            m_pInternal = null;
-            Ixbemex.Metadata* pDataIn = NativeMethods.CreateMetadata(pObj);
-            m_pInternal = pDataIn;
-            if (pDataIn == null)
+            m_pInternal = NativeMethods.CreateMetadata(pObj);
+            if (m_pInternal == null)
             {
                 throw new OutOfMemoryException();
             }

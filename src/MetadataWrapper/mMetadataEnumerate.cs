@@ -16,7 +16,6 @@ namespace TeltaTro.MetadataWrapper
         /// </summary>
         unsafe internal mMetadataEnumerate(Ixbemex.MetadataEnumerate* pInternal)
         {
-            m_pInternal = null;
             m_pInternal = pInternal;
         }
 

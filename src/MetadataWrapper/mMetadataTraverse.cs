@@ -15,7 +15,6 @@ namespace TeltaTro.MetadataWrapper
         /// </summary>
         unsafe internal mMetadataTraverse(Ixbemex.MetadataTraverse* pInternal)
         {
-            m_pInternal = null;
             m_pInternal = pInternal;
         }
         #region Internal use methods

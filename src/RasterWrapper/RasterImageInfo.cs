@@ -148,11 +148,8 @@ namespace TeltaTro.RasterWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool GetNullIsTransparent()
         {
-            bool bBool;
-
             GC.KeepAlive(this);
-            bBool = true;
-            return bBool;
+            return true;
         }
 
         /// <summary>
@@ -160,12 +157,10 @@ namespace TeltaTro.RasterWrapper
         /// </summary>
         unsafe public Color GetNullColor()
         {
-            Color iRetVal;
-
-            iRetVal = Color.FromArgb(255, 255, 254);
+            Color nullColor = Color.FromArgb(255, 255, 254);
 
             GC.KeepAlive(this);
-            return iRetVal;
+            return nullColor;
         }
 
         #endregion
